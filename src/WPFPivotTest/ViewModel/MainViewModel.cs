@@ -122,8 +122,8 @@ namespace WPFPivotTest.ViewModel
             {
                 ReportDate = date,
                 CurveName = string.Format("Test{0}", _rnd.Next(1, 5)),
-                RiskType = ((RiskType)_rnd.Next(0, 8)).ToString(),
-                Tenor = ((Tenor)_rnd.Next(0, 9)).ToString(),
+                RiskType = ((RiskType)_rnd.Next(0, 9)).ToString(),
+                Tenor = ((Tenor)_rnd.Next(0, 10)).ToString(),
                 Sensitivity = MinVal + (_rnd.NextDouble() * (MaxVal * 2))
             };
             return model;

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace WPFPivotTest
+{
+    public partial class App : Application
+    {
+    }
+}
