@@ -21,8 +21,7 @@ namespace WPFPivotTest.Fields
 
         protected override AggregateValue CalculateValue(IAggregateValues aggregateValues)
         {
-            var requestedAgg = aggregateValues?.GetAggregateValue(this._field);
-            return requestedAgg;
+            return aggregateValues?.GetAggregateValue(this._field);
         }
     }
 }

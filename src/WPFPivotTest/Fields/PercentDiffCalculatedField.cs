@@ -22,8 +22,7 @@ namespace WPFPivotTest.Fields
 
         protected override AggregateValue CalculateValue(IAggregateValues aggregateValues)
         {
-            AggregateValue requestedAgg = aggregateValues?.GetAggregateValue(this._field);
-            return requestedAgg;
+            return aggregateValues?.GetAggregateValue(this._field);
         }
 
         private void TransferValues(AggregateValue firstAggregate, AggregateValue newAggregate)
