@@ -23,44 +23,42 @@ namespace WPFPivotTest
             var eventInfo = viewModel.GetType().GetEvent("Completed");
 
             Action<object, object> action = CompletedEventHandler;
-            var actionDel = ConvertDelegate(action, eventInfo.EventHandlerType);
-
-            eventInfo.AddEventHandler(viewModel, actionDel);
+            eventInfo.AddEventHandler(viewModel, ConvertDelegate(action, eventInfo.EventHandlerType));
 
             PivotGrid.DataProvider.Refresh();
         }
 
-        private void CompletedEventHandler(object arg1, object arg2)
+        private void CompletedEventHandler(object sender, object e)
         {
             var colGroups = viewModel.GetType().GetProperty("ColumnGroups").GetValue(viewModel) as IReadOnlyList<IGroup>;
 
-            var totalGroup = colGroups.FirstOrDefault(g => g.Name.ToString() == "Total %-Diff. Sensitivity");
-            var totalGroup2 = colGroups.FirstOrDefault(g => g.Name.ToString() == "Total Abs.-Diff. Sensitivity");
+            var totalPercentDiffGroup = colGroups.FirstOrDefault(g => g.Name.ToString() == "Total %-Diff. Sensitivity");
+            var totalAbsDiffGroup = colGroups.FirstOrDefault(g => g.Name.ToString() == "Total Abs.-Diff. Sensitivity");
 
-            if (colGroups.Count > 0 && totalGroup != null && totalGroup2 != null)
+            if (colGroups.Count > 0 && totalPercentDiffGroup != null && totalAbsDiffGroup != null)
             {
                 var source = colGroups.GetType().GetField("source", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(colGroups) as IList;
 
-                source.Remove(totalGroup);
-                source.Remove(totalGroup2);
+                source.Remove(totalPercentDiffGroup);
+                source.Remove(totalAbsDiffGroup);
 
                 var firstGroup = colGroups[0];
 
-                var nestedDiffGroup = firstGroup.Groups.FirstOrDefault(g => g.Name.ToString() == "%-Diff. Sensitivity");
-                if (nestedDiffGroup != null)
+                var nestedPercentDiffGroup = firstGroup.Groups.FirstOrDefault(g => g.Name.ToString() == "%-Diff. Sensitivity");
+                if (nestedPercentDiffGroup != null)
                 {
                     source = firstGroup.Groups.GetType().GetField("source", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(firstGroup.Groups) as IList;
 
-                    source.Remove(nestedDiffGroup);
+                    source.Remove(nestedPercentDiffGroup);
                 }
 
-                var nestedDiffGroup2 = firstGroup.Groups.FirstOrDefault(g => g.Name.ToString() == "Abs.-Diff. Sensitivity");
+                var nestedAbsDiffGroup = firstGroup.Groups.FirstOrDefault(g => g.Name.ToString() == "Abs.-Diff. Sensitivity");
 
-                if (nestedDiffGroup2 != null)
+                if (nestedAbsDiffGroup != null)
                 {
                     source = firstGroup.Groups.GetType().GetField("source", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(firstGroup.Groups) as IList;
 
-                    source.Remove(nestedDiffGroup2);
+                    source.Remove(nestedAbsDiffGroup);
                 }
             }
         }
